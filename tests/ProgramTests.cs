@@ -167,24 +167,35 @@ public class ProgramTests : IDisposable
         string exe = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "004_part", "bin", output.Parent.Name, "net48", "MoldDesignRegInfo.exe");
         string clsid = @"Software\Classes\CLSID\{46C2C1F1-725B-4d36-8A2C-F29B8C42E335}";
 
+        Registry.CurrentUser.DeleteSubKeyTree(clsid, false);
+        // A copy without MoldAddin.dll beside it may report neither step as done.
+        string copy = Path.Combine(dir, "MoldDesignRegInfo.exe");
+        File.Copy(exe, copy);
+        File.Copy(Path.Combine(Path.GetDirectoryName(exe), "AddInRegistration.dll"), Path.Combine(dir, "AddInRegistration.dll"));
+        Run(copy, "-REGSERVER", false);
+        Assert.Null(Registry.CurrentUser.OpenSubKey(clsid));
+
         Assert.Contains("DllRegisterServer", Run(exe, "-REGSERVER"));
         using (RegistryKey key = Registry.CurrentUser.OpenSubKey(clsid))
         {
             Assert.Equal("RegisterMoldDesign", key.GetValue(""));
             Assert.Equal(exe, key.GetValue("ExecutablePath"));
         }
+        Run(copy, "-UNREGSERVER", false);
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(clsid))
+            Assert.NotNull(key);
         Assert.Contains("DllUnregisterServer", Run(exe, "-UNREGSERVER"));
         Assert.Null(Registry.CurrentUser.OpenSubKey(clsid));
     }
 
-    private static string Run(string exe, string argument)
+    private static string Run(string exe, string argument, bool succeeds = true)
     {
         ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + argument) { UseShellExecute = false, RedirectStandardOutput = true };
         using (Process process = Process.Start(start))
         {
             string output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
-            Assert.Equal(0, process.ExitCode);
+            Assert.Equal(succeeds, process.ExitCode == 0);
             return output;
         }
     }

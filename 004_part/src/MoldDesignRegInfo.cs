@@ -28,12 +28,12 @@ class MoldDesignRegInfo : IAddInRegistrationInfo
     private delegate void RegisterProc();
     /// <summary>
     /// DllRegisterServer is resolved from MoldAddin.dll when first called, so the DLL must be
-    /// findable from this process.
+    /// findable from this process. A failing HRESULT from either entry point is thrown as an exception.
     /// </summary>
-    [DllImport("MoldAddin.dll", EntryPoint = "DllRegisterServer")]
+    [DllImport("MoldAddin.dll", EntryPoint = "DllRegisterServer", PreserveSig = false)]
     internal static extern void Register_MOLDADDIN_Dll();
 
-    [DllImport("MoldAddin.dll", EntryPoint = "DllUnregisterServer")]
+    [DllImport("MoldAddin.dll", EntryPoint = "DllUnregisterServer", PreserveSig = false)]
     internal static extern void Unregister_MOLDADDIN_Dll();
 
     #region IAddInRegistrationInfo Members
@@ -69,19 +69,22 @@ class MoldDesignRegInfo : IAddInRegistrationInfo
     public void RegisterStandardDlls()
     {
         // Each entry is called in turn, and an exception from one entry does not stop the ones
-        // after it.
+        // after it; the last exception is thrown once all have run.
         RegisterProc[] procs ={  
 
                     new RegisterProc(Register_MOLDADDIN_Dll)        };
 
+        Exception failure = null;
         foreach (RegisterProc proc in procs)
         {
             try
             {
                 proc();
             }
-            catch { }
+            catch (Exception e) { failure = e; }
         }
+        if (failure != null)
+            throw failure;
     }
 
     private static void Unregister_ApprenceUtils_EXE()
@@ -98,14 +101,17 @@ class MoldDesignRegInfo : IAddInRegistrationInfo
 
                     new RegisterProc(Unregister_MOLDADDIN_Dll)    };
 
+        Exception failure = null;
         foreach (RegisterProc proc in procs)
         {
             try
             {
                 proc();
             }
-            catch { }
+            catch (Exception e) { failure = e; }
         }
+        if (failure != null)
+            throw failure;
     }
 
     public void Register()

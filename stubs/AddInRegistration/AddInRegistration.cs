@@ -46,13 +46,13 @@ namespace InventorRegistration
             string action = args.Length == 1 ? args[0].TrimStart('-', '/').ToUpperInvariant() : "";
             if (action == "REGSERVER")
             {
+                info.Register();
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyName))
                 {
                     key.SetValue("", info.DescriptiveName);
                     key.SetValue("ExecutablePath", info.ExecutablePath);
                     key.SetValue("SupportedVersions", string.Join<VersionSupportRule>("; ", info.SupportedVersions));
                 }
-                info.Register();
                 return 0;
             }
             if (action == "UNREGSERVER")
