@@ -164,7 +164,7 @@ public class ProgramTests : IDisposable
     {
         // This assembly sits in tests/bin/<Configuration>/net48.
         DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-        string exe = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "004_part", "bin", output.Parent.Name, "net48", "MoldDesignRegInfo.exe");
+        string exe = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "MoldDesignRegInfo", "bin", output.Parent.Name, "net48", "MoldDesignRegInfo.exe");
         string clsid = @"Software\Classes\CLSID\{46C2C1F1-725B-4d36-8A2C-F29B8C42E335}";
 
         Registry.CurrentUser.DeleteSubKeyTree(clsid, false);
