@@ -113,8 +113,8 @@ namespace DALTATRO
 					Console.WriteLine("Please input the path1 and path2.");
 					return;
 				}
-				path1 = (string)args[0];
-				path2 = (string)args[1];
+				path1 = args[0];
+				path2 = args[1];
 				
 				ManageAttribute ma = new ManageAttribute();
 				// Both Handle methods catch all their own errors, so a failure on path1 still lets

@@ -29,7 +29,7 @@ namespace DALTATRO
 
 				RegistryKey registryKey = Registry.CurrentUser;
 				RegistryKey subKey = registryKey.OpenSubKey(@"Software\Autodesk\Inventor\RegistryVersion14.0\System\Preferences\Part",true);
-				subKey.SetValue(keyName,(object)keyValue,RegistryValueKind.DWord);
+				subKey.SetValue(keyName,keyValue,RegistryValueKind.DWord);
 				registryKey.Close();
 			}
 			catch(IOException IOe)
