@@ -7,7 +7,7 @@ namespace DALTATRO
 
     public class EditXML
     {
-        public void AddDALTATROElment(XmlDocument doc)
+        public void AddDALTATROElement(XmlDocument doc)
         {
             XmlNode root = doc.SelectSingleNode("ICXmlSourceTree/SearchLocations");
             XmlNodeList NodeList = doc.SelectNodes("ICXmlSourceTree/SearchLocations/Item[@ID='131468']");
@@ -55,7 +55,7 @@ namespace DALTATRO
             }
         }
 
-        public void EraseDALTATROElment(XmlDocument doc)
+        public void EraseDALTATROElement(XmlDocument doc)
         {
           XmlNode root = doc.SelectSingleNode("ICXmlSourceTree/SearchLocations");
           // If no matching Item exists, node is null and RemoveChild throws; Main catches it and
@@ -101,11 +101,11 @@ namespace DALTATRO
                 // file unchanged.
                 if (action == "Add")
                 {
-                    app.AddDALTATROElment(doc);
+                    app.AddDALTATROElement(doc);
                 }
                 else if (action == "Erase")
                 {
-                    app.EraseDALTATROElment(doc);
+                    app.EraseDALTATROElement(doc);
                 }
                 // The reader opened on the same path is closed before saving so the file can be
                 // overwritten.
