@@ -16,7 +16,7 @@ class MoldDesignRegInfo : IAddInRegistrationInfo
     /// This is the location of the running assembly, so the add-in is registered where this helper
     /// sits.
     /// </summary>
-    private string m_exectuablePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+    private string m_executablePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
     /// <summary>
     /// Supports every host version from 14 upward.
     /// </summary>
@@ -50,7 +50,7 @@ class MoldDesignRegInfo : IAddInRegistrationInfo
 
     public string ExecutablePath
     {
-        get { return m_exectuablePath; }
+        get { return m_executablePath; }
     }
 
     public VersionSupportRule[] SupportedVersions
@@ -87,7 +87,7 @@ class MoldDesignRegInfo : IAddInRegistrationInfo
             throw failure;
     }
 
-    private static void Unregister_ApprenceUtils_EXE()
+    private static void Unregister_ApprenticeUtils_EXE()
     {
         Process process = new Process();
         process.StartInfo.FileName = "ApprenticeUtils.EXE";
